@@ -99,7 +99,8 @@ namespace Braroro.Elvovia.TC.Omnia.InstationAdapter.Tests
         }
 
         /// <summary>
-        /// Starts the host, waits for the first message on the queue and stops the host.
+        /// Starts the host, waits until the first message on the queue is written whole and stops the
+        /// host.
         /// </summary>
         private async Task<JsonElement> Run(string queue, params string[] args)
         {
@@ -107,7 +108,7 @@ namespace Braroro.Elvovia.TC.Omnia.InstationAdapter.Tests
             using IHost host = ServiceProgram.CreateHost(DependencyFactory.Instance, settings.Concat(args).ToArray());
             string file = Path.Combine(this.folder, queue + ".jsonl");
             await host.StartAsync();
-            for (int i = 0; i < 300 && !File.Exists(file); i++)
+            for (int i = 0; i < 300 && !(File.Exists(file) && File.ReadAllText(file).EndsWith(Environment.NewLine)); i++)
             {
                 await Task.Delay(100);
             }
