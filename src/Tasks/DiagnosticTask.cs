@@ -159,13 +159,13 @@ namespace Braroro.Elvovia.TC.Omnia.InstationAdapter.Tasks
         /// range with a file 20 s old is OK, 45 s old is Failure. OK reports the file time, Failure
         /// reports now.
         /// </summary>
-        private static (int Status, DateTime LastDate) GetStatus(DateTime date1, DateTime date2, int secondsRange)
+        private static (int Status, DateTime LastDate) GetStatus(DateTime fileTime, DateTime now, int secondsRange)
         {
-            if (Math.Abs((date2-date1).TotalSeconds) <= secondsRange)
+            if (Math.Abs((now-fileTime).TotalSeconds) <= secondsRange)
             {
-                return ((int) Status.OK, date1);
+                return ((int) Status.OK, fileTime);
             }
-            return ((int) Status.Failure, date2);
+            return ((int) Status.Failure, now);
 
         }
 
