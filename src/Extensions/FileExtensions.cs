@@ -21,11 +21,11 @@ namespace Braroro.Elvovia.TC.Omnia.InstationAdapter.Extensions
         /// <summary>
         /// A null or empty pattern lists every file in the folder, non-recursively.
         /// </summary>
-        public static List<string> GetFiles(this string path, string options = null)
+        public static List<string> GetFiles(this string path, string searchPattern = null)
         {
-            if (!string.IsNullOrEmpty(options))
+            if (!string.IsNullOrEmpty(searchPattern))
             {
-                return Directory.GetFiles(path, options).ToList();
+                return Directory.GetFiles(path, searchPattern).ToList();
             }
             return Directory.GetFiles(path).ToList();
         }
