@@ -63,10 +63,10 @@ namespace Braroro.Elvovia.TC.Omnia.InstationAdapter.Tasks
                 
                 foreach (string directory in directories)
                 {
-                    List<Measurement> measurement = ManageMeasurement(directory);
-                    if (measurement != null)
+                    List<Measurement> deviceMeasurements = ManageMeasurement(directory);
+                    if (deviceMeasurements != null)
                     {
-                        measurements.AddRange(measurement);
+                        measurements.AddRange(deviceMeasurements);
                     }
                 }
                 
